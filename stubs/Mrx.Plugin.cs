@@ -63,7 +63,7 @@ namespace Mrx.Plugin
 
         public static ulong LoftSolid(ref ulong first, int count)
         {
-            return Drawing.Add("loft solid", Read(ref first, count).SelectMany(id => Drawing.Objects[id].Points).ToList());
+            return Drawing.Add("loft solid", Read(ref first, count).SelectMany(id => Drawing.Objects[id].Points));
         }
 
         public static ulong BoolUnion(ref ulong first, int count)
@@ -87,22 +87,21 @@ namespace Mrx.Plugin
 
         public static void ObjectTransform_Z(ulong id, double angle)
         {
-            var points = Drawing.Objects[id].Points;
             double cos = Math.Cos(angle), sin = Math.Sin(angle);
-            for (int i = 0; i < points.Count; i++)
-            {
-                var p = points[i];
-                points[i] = new Point(p.X * cos - p.Y * sin, p.X * sin + p.Y * cos, p.Z);
-            }
+            MovePoints(id, p => new Point(p.X * cos - p.Y * sin, p.X * sin + p.Y * cos, p.Z));
         }
 
         public static void ObjectMove(ulong id, Point from, Point to)
         {
+            MovePoints(id, p => new Point(p.X + to.X - from.X, p.Y + to.Y - from.Y, p.Z + to.Z - from.Z));
+        }
+
+        static void MovePoints(ulong id, Func<Point, Point> move)
+        {
             var points = Drawing.Objects[id].Points;
             for (int i = 0; i < points.Count; i++)
             {
-                var p = points[i];
-                points[i] = new Point(p.X + to.X - from.X, p.Y + to.Y - from.Y, p.Z + to.Z - from.Z);
+                points[i] = move(points[i]);
             }
         }
     }

@@ -19,22 +19,22 @@ namespace Tests
             ["TSW3"] = 1, ["W"] = 6, ["P"] = 0, ["a"] = 90, ["北偏角"] = 0, ["x"] = 100, ["y"] = 200, ["z"] = 0,
         };
 
-        // Runs the action picked by type name and returns the objects it left in the drawing.
-        static List<DrawingObject> Draw(Dictionary<string, string> s, Dictionary<string, double> d)
+        // Runs the action picked by type name and returns the objects it left in the drawing, and what
+        // it threw, if anything.
+        static List<DrawingObject> Draw(Dictionary<string, string> s, Dictionary<string, double> d, out Exception error)
         {
             var before = Drawing.Objects.Keys.ToList();
+            error = null;
             try
             {
                 Method.Draw(s, d, new List<ulong>());
             }
-            finally
+            catch (Exception e)
             {
-                Added = Drawing.Objects.Where(o => !before.Contains(o.Key)).Select(o => o.Value).ToList();
+                error = e;
             }
-            return Added;
+            return Drawing.Objects.Where(o => !before.Contains(o.Key)).Select(o => o.Value).ToList();
         }
-
-        static List<DrawingObject> Added;
 
         [Fact]
         public void OffersTheTypeAndDrawsInputA()
@@ -43,7 +43,8 @@ namespace Tests
             var s = new Dictionary<string, string> { ["color"] = "red" };
             var d = InputA();
 
-            var solid = Assert.Single(Draw(s, d));
+            var solid = Assert.Single(Draw(s, d, out var error));
+            Assert.Null(error);
 
             Assert.Equal("union", solid.Kind);
             Assert.Equal(24, solid.Points.Count);
@@ -68,7 +69,8 @@ namespace Tests
             d["北偏角"] = Math.PI / 2;
             d["z"] = 10;
 
-            var first = Assert.Single(Draw(new Dictionary<string, string> { ["color"] = "#00FF00" }, d)).Points[0];
+            var first = Assert.Single(Draw(new Dictionary<string, string> { ["color"] = "#00FF00" }, d, out var error)).Points[0];
+            Assert.Null(error);
 
             Assert.Equal(100, first.X, 6);
             Assert.Equal(194, first.Y, 6);
@@ -80,12 +82,12 @@ namespace Tests
         {
             var d = InputA();
             d.Remove("W");
-            var missing = Assert.Throws<KeyNotFoundException>(() => Draw(new Dictionary<string, string> { ["color"] = "red" }, d));
+            Assert.Empty(Draw(new Dictionary<string, string> { ["color"] = "red" }, d, out var missing));
+            Assert.IsType<KeyNotFoundException>(missing);
             Assert.Contains("W", missing.Message);
-            Assert.Empty(Added);
 
-            Assert.ThrowsAny<Exception>(() => Draw(new Dictionary<string, string> { ["color"] = "not a colour" }, InputA()));
-            var solid = Assert.Single(Added);
+            var solid = Assert.Single(Draw(new Dictionary<string, string> { ["color"] = "not a colour" }, InputA(), out var refused));
+            Assert.NotNull(refused);
             Assert.Equal("union", solid.Kind);
             Assert.Null(solid.Color);
             Assert.Equal(17, solid.XData.Count);
