@@ -74,8 +74,7 @@ namespace DrawMethod_FBT_Z_TS_N
                          new Mrx.Plugin.Point(-y11+FW2, -(GLL2-TSL1),-GLH/Math.Cos(yaw1)-(y11-FW2-y21)*Math.Tan(yaw1)),
                 };
 
-                ulong outLine33 = CCreateObject.CreatePline(ref point6[0], point6.Length, true);
-                ulong tempid33 = outLine33;
+                ulong tempid33 = CCreateObject.CreatePline(ref point6[0], point6.Length, true);
 
                 Mrx.Plugin.Point[] point7 = new Mrx.Plugin.Point[]
                 {
@@ -85,8 +84,7 @@ namespace DrawMethod_FBT_Z_TS_N
                    new Mrx.Plugin.Point(-y12+FW2, TSL1+TSL2-GLL2, -GLH/Math.Cos(yaw2)-(y12-FW2-y22)*Math.Tan(yaw2)),
                 };
 
-                ulong outLine34 = CCreateObject.CreatePline(ref point7[0], point7.Length, true);
-                ulong tempid34 = outLine34;
+                ulong tempid34 = CCreateObject.CreatePline(ref point7[0], point7.Length, true);
 
 
                 // Same station as point7 but with width FW3, so the second board runs from this
@@ -99,8 +97,7 @@ namespace DrawMethod_FBT_Z_TS_N
                     new Mrx.Plugin.Point(-y12+FW3, TSL1+TSL2-GLL2, -GLH/Math.Cos(yaw3)-(y12-FW3-y22)*Math.Tan(yaw3)),
                 };
 
-                ulong outLine340 = CCreateObject.CreatePline(ref point70[0], point70.Length, true);
-                ulong tempid340 = outLine340;
+                ulong tempid340 = CCreateObject.CreatePline(ref point70[0], point70.Length, true);
 
                 Mrx.Plugin.Point[] point8 = new Mrx.Plugin.Point[]
                 {
@@ -110,8 +107,7 @@ namespace DrawMethod_FBT_Z_TS_N
                    new Mrx.Plugin.Point(-y13+FW3, TSL1+TSL2+TSL3-GLL2, -GLH/Math.Cos(yaw4)-(y13-FW3-y23)*Math.Tan(yaw4)),
                 };
 
-                ulong outLine35 = CCreateObject.CreatePline(ref point8[0], point8.Length, true);
-                ulong tempid35 = outLine35;
+                ulong tempid35 = CCreateObject.CreatePline(ref point8[0], point8.Length, true);
 
 
                 // Offset by FW2 - FW3 so this board's right edge lines up with the FW2-wide board
@@ -124,8 +120,7 @@ namespace DrawMethod_FBT_Z_TS_N
                    new Mrx.Plugin.Point(-y12+FW2, TSL1+TSL2-GLL2,-  GLH/Math.Cos(yaw5)-(y12-FW2-y22)*Math.Tan(yaw5)),
                 };
 
-                ulong outLine36 = CCreateObject.CreatePline(ref point9[0], point9.Length, true);
-                ulong tempid36 = outLine36;
+                ulong tempid36 = CCreateObject.CreatePline(ref point9[0], point9.Length, true);
 
                 Mrx.Plugin.Point[] point10 = new Mrx.Plugin.Point[]
                 {
@@ -135,8 +130,7 @@ namespace DrawMethod_FBT_Z_TS_N
                      new Mrx.Plugin.Point(-y13+FW2, TSL1+TSL2+TSL3-GLL2, -GLH/Math.Cos(yaw6)-(y13-FW2-y23)*Math.Tan(yaw6)),
                 };
 
-                ulong outLine37 = CCreateObject.CreatePline(ref point10[0], point10.Length, true);
-                ulong tempid37 = outLine37;
+                ulong tempid37 = CCreateObject.CreatePline(ref point10[0], point10.Length, true);
 
 
 
