@@ -142,10 +142,10 @@ namespace DrawMethod_FBT_Z_TS_N
                 var board1 = CCreateObject.LoftSolid(ref loftInfo[0], loftInfo.Length);
                 var board2 = CCreateObject.LoftSolid(ref loftInfo2[0], loftInfo2.Length);
                 var board3 = CCreateObject.LoftSolid(ref loftInfo3[0], loftInfo3.Length);
-                ulong[] tempLines = new ulong[] { board1, board2, board3 };
+                ulong[] boards = new ulong[] { board1, board2, board3 };
                 // The union needs all three boards, so every loft must come before it; only
-                // TempZero is kept after this.
-                var TempZero = CCreateObject.BoolUnion(ref tempLines[0], tempLines.Length);
+                // the slab is kept after this.
+                var slab = CCreateObject.BoolUnion(ref boards[0], boards.Length);
 
                 // The profile polylines are only loft inputs and are deleted so they do not stay
                 // in the drawing.
@@ -161,8 +161,8 @@ namespace DrawMethod_FBT_Z_TS_N
                 // The rotation about Z comes before the move so it turns the solid around the
                 // origin its profiles were built at; moving first would swing it around the wrong
                 // point.
-                CCreateObject.ObjectTransform_Z(TempZero, angle);
-                CCreateObject.ObjectMove(TempZero, new Mrx.Plugin.Point(0, 0, 0), new Mrx.Plugin.Point(x, y, z));
+                CCreateObject.ObjectTransform_Z(slab, angle);
+                CCreateObject.ObjectMove(slab, new Mrx.Plugin.Point(0, 0, 0), new Mrx.Plugin.Point(x, y, z));
 
 
 
@@ -172,18 +172,18 @@ namespace DrawMethod_FBT_Z_TS_N
                 ////在对象上绑定XData
                 foreach (var item in s)
                 {
-                    Mrx.Plugin.Tools.AddXData(TempZero, item.Key, item.Value);
+                    Mrx.Plugin.Tools.AddXData(slab, item.Key, item.Value);
                 }
                 // Numbers are stored as text, so a value's exact form depends on double.ToString
                 // and the current culture.
                 foreach (var item in d)
                 {
-                    Mrx.Plugin.Tools.AddXData(TempZero, item.Key, item.Value.ToString());
+                    Mrx.Plugin.Tools.AddXData(slab, item.Key, item.Value.ToString());
                 }
                 // s["color"] must be a name or hex string that WebColorConverter accepts,
                 // otherwise the conversion throws after the solid is already drawn.
-                Color colorTable = (Color)new WebColorConverter().ConvertFromString(s["color"]);
-                Tools.SetObjectColor(TempZero, colorTable.R, colorTable.G, colorTable.B);
+                Color color = (Color)new WebColorConverter().ConvertFromString(s["color"]);
+                Tools.SetObjectColor(slab, color.R, color.G, color.B);
             });
 
         }
